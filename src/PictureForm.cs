@@ -664,9 +664,11 @@ namespace NAVPictureViewer
         {
             infoToolStripMenuItem.Enabled = (pictureBox1.Image != null);
             copyToolStripMenuItem.Enabled = (pictureBox1.Image != null);
-            pasteToolStripMenuItem.Enabled = 
-                (Clipboard.GetDataObject().GetDataPresent("Picture") ||
-                Clipboard.GetDataObject().GetDataPresent(DataFormats.FileDrop));
+            // GetDataObject gives null when the clipboard is empty.
+            IDataObject data = Clipboard.GetDataObject();
+            pasteToolStripMenuItem.Enabled = data != null &&
+                (data.GetDataPresent("Picture") ||
+                data.GetDataPresent(DataFormats.FileDrop));
             // Delete also stays enabled when only the label is visible, for example after a failed
             // load.
             deleteToolStripMenuItem.Enabled = (pictureBox1.Image != null || label1.Visible == true);
@@ -676,10 +678,12 @@ namespace NAVPictureViewer
         {
             // Two formats are placed on the clipboard: a bitmap for other applications and the raw
             // loaded bytes under "Picture" for paste within this viewer. The bitmap includes the
-            // watermark.
-            Clipboard.SetImage(pictureBox1.Image);
+            // watermark. Both go in one data object, since each Clipboard.Set call replaces it.
+            DataObject data = new DataObject();
+            data.SetImage(pictureBox1.Image);
             mLoadStream.Seek(0, SeekOrigin.Begin);
-            Clipboard.SetData("Picture", mLoadStream);
+            data.SetData("Picture", mLoadStream);
+            Clipboard.SetDataObject(data);
         }
 
         protected virtual void OnPictureDelete(EventArgs e)
