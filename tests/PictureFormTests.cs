@@ -236,6 +236,18 @@ public class PictureFormTests
     }
 
     [Fact]
+    public void ContextMenuOpensWithAnEmptyClipboardAndNoPaste()
+    {
+        load(picture(ImageFormat.Png, 40, 20, 96, 96));
+        Clipboard.Clear();
+        ContextMenuStrip menu = pictureBox.ContextMenuStrip;
+        menu.Show(pictureBox, Point.Empty);
+        Assert.True(menu.Items["copyToolStripMenuItem"].Enabled);
+        Assert.False(menu.Items["pasteToolStripMenuItem"].Enabled);
+        menu.Close();
+    }
+
+    [Fact]
     public void DeleteTellsTheHost()
     {
         int deleted = 0;
