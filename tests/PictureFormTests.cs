@@ -24,7 +24,7 @@ public class PictureFormTests
     private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent,
         out IntPtr children, out uint count);
 
-    private readonly PictureForm _form = new PictureForm();
+    private readonly DropTarget _form = new DropTarget();
 
     /// <summary>
     /// A white picture of the given format, size and resolution.
@@ -271,16 +271,13 @@ public class PictureFormTests
     [Fact]
     public void DropOfOneFileIsAPastedPicture()
     {
-        DropTarget target = new DropTarget();
         int pasted = 0;
-        target.PicturePasted += delegate { pasted++; };
+        _form.PicturePasted += delegate { pasted++; };
         string fileName = tempFile(new byte[] { 7, 8, 9 });
-        target.Drop(fileName, fileName);
+        _form.Drop(fileName, fileName);
         Assert.Equal(0, pasted);
-        target.Drop(fileName);
+        _form.Drop(fileName);
         Assert.Equal(1, pasted);
-        MemoryStream stream = new MemoryStream();
-        target.GetPicture(new ComStream(stream), "Pasted", 0, 0, 0, 0);
-        Assert.Equal(new byte[] { 7, 8, 9 }, stream.ToArray());
+        Assert.Equal(new byte[] { 7, 8, 9 }, get("Pasted", 0, 0, 0, 0));
     }
 }

@@ -23,6 +23,7 @@ namespace HostStubs
             PictureForm form = new PictureForm();
             form.PictureDelete += delegate { Console.WriteLine("PictureDelete"); };
             form.PicturePasted += delegate { Console.WriteLine("PicturePasted"); };
+            // Invoke needs the form's handle, so it is created before the reader thread starts.
             IntPtr handle = form.Handle;
             Thread reader = new Thread(delegate()
             {

@@ -37,6 +37,8 @@ static Display *begin(void)
 {
     if (_display == NULL)
         _display = XOpenDisplay(NULL);
+    if (_display == NULL)
+        return NULL;
     _hostHandler = XSetErrorHandler(onError);
     _failed = 0;
     return _display;
@@ -45,10 +47,9 @@ static Display *begin(void)
 /* Waits for the server to answer, restores the process's error handler and tells if all went well. */
 static int end(void)
 {
-    if (_display != NULL)
-        XSync(_display, False);
+    XSync(_display, False);
     XSetErrorHandler(_hostHandler);
-    return _display != NULL && !_failed;
+    return !_failed;
 }
 
 /* The parent of a window, or 0 when it has none or does not exist. */
