@@ -174,9 +174,13 @@ namespace NAVPictureViewer
                         graphic.DrawString("    Demo Version", font, Brushes.Black,
                             middleX - stringSize.Width / 2, middleY);
                     }
+                    pictureBox1.Image.Dispose();
                     pictureBox1.Image = bm;
                     pictureBox1.Update();
                     graphic.Dispose();
+                    font.Dispose();
+                    fontFamily.Dispose();
+                    pen.Dispose();
                 }
                 catch
                 {
@@ -204,8 +208,12 @@ namespace NAVPictureViewer
                 label1.Visible = false;
                 if (File.Exists(fileName))
                 {
-                    // Image.FromFile keeps the file open while the image is in use.
-                    pictureBox1.Image = Image.FromFile(fileName);
+                    // The file is read into the load stream, which GetPicture and Copy give back,
+                    // so it is not kept open.
+                    mLoadStream.SetLength(0);
+                    using (FileStream file = File.OpenRead(fileName)) file.CopyTo(mLoadStream);
+                    mLoadStream.Seek(0, SeekOrigin.Begin);
+                    pictureBox1.Image = Image.FromStream(mLoadStream);
                     setPictureValues();
                 }
                 else
@@ -246,9 +254,13 @@ namespace NAVPictureViewer
                         graphic.DrawString("    Demo Version", font, Brushes.Black,
                             middleX - stringSize.Width / 2, middleY);
                     }
+                    pictureBox1.Image.Dispose();
                     pictureBox1.Image = bm;
                     pictureBox1.Update();
                     graphic.Dispose();
+                    font.Dispose();
+                    fontFamily.Dispose();
+                    pen.Dispose();
                 }
                 catch
                 {
@@ -331,11 +343,13 @@ namespace NAVPictureViewer
             // From here on, the output is rendered from the displayed image. That image already
             // carries the watermark when drawing it succeeded.
             if (pictureBox1.Image == null) return;
+            // An empty format together with a size or dpi request keeps the format of the loaded
+            // picture, as the displayed copy with the watermark has none. This is reached only
+            // when at least one numeric argument is non-zero.
+            if (pictureFormat == String.Empty) pictureFormat = _pictureFormat;
             switch (pictureFormat)
             {
-                // An empty format together with a size or dpi request keeps the format of the
-                // displayed image. This is reached only when at least one numeric argument is
-                // non-zero.
+                // A loaded picture of no known format keeps the format of the displayed image.
                 case "":
                     imageFormat = pictureBox1.Image.RawFormat;
                     break;
@@ -372,10 +386,10 @@ namespace NAVPictureViewer
 
             xDPICurrent = pictureBox1.Image.HorizontalResolution;
             yDPICurrent = pictureBox1.Image.VerticalResolution;
-            // Wmf pictures report resolution 15 times higher than the other formats. It is divided
-            // here so xDPICurrent is on the same scale as the _picture fields and as
-            // caller-supplied dpi values.
-            if (pictureBox1.Image.RawFormat.Equals(ImageFormat.Wmf))
+            // Wmf pictures report resolution 15 times higher than the other formats, and the
+            // displayed copy with the watermark keeps it. It is divided here so xDPICurrent is on
+            // the same scale as the _picture fields and as caller-supplied dpi values.
+            if (_pictureFormat == "Wmf")
             {
                 xDPICurrent = (float)(xDPICurrent / 15.0);
                 yDPICurrent = (float)(yDPICurrent / 15.0);
@@ -816,9 +830,10 @@ namespace NAVPictureViewer
         {
             label1.Visible = false;
             if (mPasteStream != null) mPasteStream.Dispose();
+            mPasteStream = null;
             string[] files = (string[])obj;
-            // Only a drop of exactly one existing file is accepted. The earlier paste stream has
-            // already been disposed even when the drop is rejected.
+            // Only a drop of exactly one existing file is accepted. The earlier pasted picture is
+            // already gone even when the drop is rejected, and GetPicture("Pasted") returns nothing.
             if (files.Length == 1 && File.Exists(files[0]))
             {
                 FileStream f = File.OpenRead(files[0]);

@@ -98,10 +98,12 @@ public class PictureFormTests
     [Fact]
     public void LoadPictureFromFileLoadsAnExistingFileOnly()
     {
-        string fileName = tempFile(picture(ImageFormat.Gif, 120, 60, 96, 96));
+        byte[] bytes = picture(ImageFormat.Gif, 120, 60, 96, 96);
+        string fileName = tempFile(bytes);
         Assert.True(_form.LoadPictureFromFile(fileName));
         Assert.Equal("Gif", _form.PictureFormat);
         Assert.Equal(120, _form.PictureWidth);
+        Assert.Equal(bytes, get("", 0, 0, 0, 0));
         Assert.False(_form.LoadPictureFromFile(fileName + ".missing"));
         Assert.Null(pictureBox.Image);
     }
@@ -133,19 +135,34 @@ public class PictureFormTests
 
     /// <summary>
     /// A 400 x 200 picture at 96 dpi is 2 inches wide for each inch of height; the box in 1/2540
-    /// inch that is too wide or too tall for it shrinks in that direction only.
+    /// inch that is too wide or too tall for it shrinks in that direction only. An empty format
+    /// keeps the loaded picture's.
     /// </summary>
     [Theory]
-    [InlineData(5080, 5080, 96, 192, 96)]
-    [InlineData(2540, 5080, 192, 192, 96)]
-    public void GetPictureConvertsToTheFormatSizeAndResolution(int width, int height, int dpi, int widthDots, int heightDots)
+    [InlineData("Jpeg", 5080, 5080, 96, 192, 96)]
+    [InlineData("Jpeg", 2540, 5080, 192, 192, 96)]
+    [InlineData("", 2540, 5080, 192, 192, 96)]
+    public void GetPictureConvertsToTheFormatSizeAndResolution(string format, int width, int height, int dpi, int widthDots, int heightDots)
     {
-        load(picture(ImageFormat.Png, 400, 200, 96, 96));
-        using (Image image = Image.FromStream(new MemoryStream(get("Jpeg", width, height, dpi, dpi))))
+        load(picture(ImageFormat.Gif, 400, 200, 96, 96));
+        using (Image image = Image.FromStream(new MemoryStream(get(format, width, height, dpi, dpi))))
         {
-            Assert.Equal(ImageFormat.Jpeg, image.RawFormat);
+            Assert.Equal(format == "" ? ImageFormat.Gif : ImageFormat.Jpeg, image.RawFormat);
             Assert.Equal(new Size(widthDots, heightDots), image.Size);
         }
+    }
+
+    /// <summary>
+    /// A 1 x 2/3 inch Wmf, which reads as 1440 x 960 dots at 1440 dpi.
+    /// </summary>
+    private const string wmf1x2by3Inch = "183GmgAAAAAAAKAFwAOgBQAAAADRVAEACQAAAx0AAAAAAAcAAAAAAAUAAAALAgAAAAAFAAAADALAA6AFBwAAABsEhAN4BSgAKAADAAAAAAA=";
+
+    [Fact]
+    public void GetPictureOfAWmfTakesAFifteenthOfItsResolution()
+    {
+        Assert.True(load(Convert.FromBase64String(wmf1x2by3Inch)));
+        using (Image image = Image.FromStream(new MemoryStream(get("Png", 2540, 2540, 0, 0))))
+            Assert.Equal(new Size(96, 64), image.Size);
     }
 
     [Fact]
