@@ -149,8 +149,7 @@ namespace NAVPictureViewer
                     int middleY = pictureBox1.Image.Height / 2;
                     float fontSize = 200;
                     Font font = new Font(fontFamily, fontSize, FontStyle.Bold);
-                    SizeF stringSize = new SizeF();
-                    stringSize = graphic.MeasureString("NAVPictureViewer", font);
+                    SizeF stringSize = graphic.MeasureString("NAVPictureViewer", font);
                     // Pictures 40 dots wide or less get no text or frame, but they are still
                     // replaced by the copied bitmap.
                     if (pictureBox1.Image.Width > 40)
@@ -236,8 +235,7 @@ namespace NAVPictureViewer
                     int middleY = pictureBox1.Image.Height / 2;
                     float fontSize = 200;
                     Font font = new Font(fontFamily, fontSize, FontStyle.Bold);
-                    SizeF stringSize = new SizeF();
-                    stringSize = graphic.MeasureString("NAVPictureViewer", font);
+                    SizeF stringSize = graphic.MeasureString("NAVPictureViewer", font);
                     if (pictureBox1.Image.Width > 40)
                     {
                         if (stringSize.Width > pictureBox1.Image.Width - 20)
@@ -391,8 +389,8 @@ namespace NAVPictureViewer
             // the same scale as the _picture fields and as caller-supplied dpi values.
             if (_pictureFormat == "Wmf")
             {
-                xDPICurrent = (float)(xDPICurrent / 15.0);
-                yDPICurrent = (float)(yDPICurrent / 15.0);
+                xDPICurrent = xDPICurrent / 15F;
+                yDPICurrent = yDPICurrent / 15F;
             }
 
             //Set output resolution.
