@@ -66,8 +66,8 @@ namespace NAVPictureViewer
         protected byte[] byteBuffer = new byte[bufferSize];
 
         //used pointer
-        protected IntPtr ptrCharsRead = Marshal.AllocHGlobal(4);
-        protected IntPtr ptrCharsWritten = Marshal.AllocHGlobal(4);
+        protected IntPtr ptrBytesRead = Marshal.AllocHGlobal(4);
+        protected IntPtr ptrBytesWritten = Marshal.AllocHGlobal(4);
 
         //DllImports
         [DllImport("User32.dll")]
@@ -92,8 +92,8 @@ namespace NAVPictureViewer
         ~PictureForm()
         {
             //free pointer
-            Marshal.FreeHGlobal(ptrCharsRead);
-            Marshal.FreeHGlobal(ptrCharsWritten);
+            Marshal.FreeHGlobal(ptrBytesRead);
+            Marshal.FreeHGlobal(ptrBytesWritten);
         }
 
         /// <summary>
@@ -116,8 +116,8 @@ namespace NAVPictureViewer
                 // The COM IStream reports the number of bytes it read through an unmanaged 4-byte
                 // pointer, not through a return value. The loop ends at the first read that
                 // returns 0 bytes.
-                pStream.Read(byteBuffer, bufferSize, ptrCharsRead);
-                bytesRead = Marshal.ReadInt32(ptrCharsRead);
+                pStream.Read(byteBuffer, bufferSize, ptrBytesRead);
+                bytesRead = Marshal.ReadInt32(ptrBytesRead);
                 if (bytesRead > 0)
                     mLoadStream.Write(byteBuffer, 0, bytesRead);
             } while (bytesRead > 0);
@@ -320,7 +320,7 @@ namespace NAVPictureViewer
                 {
                     bytesWritten = mLoadStream.Read(byteBuffer, 0, bufferSize);
                     if (bytesWritten > 0)
-                        pStream.Write(byteBuffer, bytesWritten, ptrCharsWritten);
+                        pStream.Write(byteBuffer, bytesWritten, ptrBytesWritten);
                 } while (bytesWritten > 0);
                 return;
             }
@@ -334,7 +334,7 @@ namespace NAVPictureViewer
                 {
                     bytesWritten = mPasteStream.Read(byteBuffer, 0, bufferSize);
                     if (bytesWritten > 0)
-                        pStream.Write(byteBuffer, bytesWritten, ptrCharsWritten);
+                        pStream.Write(byteBuffer, bytesWritten, ptrBytesWritten);
                 } while (bytesWritten > 0);
                 return;
             }
@@ -443,7 +443,7 @@ namespace NAVPictureViewer
             {
                 bytesWritten = mGetStream.Read(byteBuffer, 0, bufferSize);
                 if (bytesWritten > 0)
-                    pStream.Write(byteBuffer, bytesWritten, ptrCharsWritten);
+                    pStream.Write(byteBuffer, bytesWritten, ptrBytesWritten);
             } while (bytesWritten > 0);
 
             bm.Dispose();
