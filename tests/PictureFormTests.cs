@@ -10,7 +10,7 @@ using NAVPictureViewer;
 using Xunit;
 
 /// <summary>
-/// The jobs of PictureForm, called as the host calls them, on pictures made here.
+/// PictureForm, called as the host calls it, on pictures made here.
 /// </summary>
 public class PictureFormTests
 {
